@@ -1,0 +1,17 @@
+using UnityEngine;
+
+#pragma warning disable 1591
+
+namespace CodeStage.AntiCheat.Examples
+{
+	[AddComponentMenu("")]
+	public class ActRotatorExample : MonoBehaviour
+	{
+		[Range(1, 100)] public float speed = 5f;
+
+		private void Update()
+		{
+			transform.Rotate(0,  speed * Time.deltaTime, 0);
+		}
+	}
+}
