@@ -72,4 +72,129 @@ public class JobTests
         game.Step(1.1f);
         Assert.InRange(dove.transform.position.y, -4.95f, 4.15f);
     }
+
+    [Fact]
+    public void DraggingADoveOntoOneOfItsTierMergesThemIntoTheNextTier()
+    {
+        using var game = new Game("DOVE1", 2);
+        game.Play(game.scene.Drag(0, 1));
+        game.Step(0.1f);
+        Assert.Equal(0, game.Doves("DOVE1"));
+        Assert.Equal(1, game.Doves("DOVE2"));
+        Assert.Equal(1, ObscuredPrefs.GetInt("DOVE2"));
+        Assert.Equal("1 / 5", game.PF.doveCountTxt.text);
+        Assert.Equal("1 / 3", game.PF.TP.troCountText[3].text);
+    }
+
+    [Fact]
+    public void BuyingADoveCostsFeathersAndRaisesItsPrice()
+    {
+        using var game = new Game("COIN", 1000L, "BOOLDOVE1", true);
+        game.Click("OpenShop");
+        Assert.Equal("100", game.PF.DB.dove_PriceText[0].text);
+        game.Click("DoveBuy1");
+        Assert.Equal("900", game.PF.coinText.text);
+        Assert.Equal(1, game.Doves("DOVE1"));
+        Assert.Equal("150", game.PF.DB.dove_PriceText[0].text);
+        Assert.Equal("<size=45>둘기 구매</size>\n구매횟수 : 1회", game.PF.DB.dove_Text[0].text);
+    }
+
+    [Fact]
+    public void AFeatherUpgradeCostsFeathersAndRaisesItsLevel()
+    {
+        using var game = new Game("COIN", 1000L);
+        game.Click("OpenItem", "Item0", "Item1");
+        Assert.Equal("740", game.PF.coinText.text);
+        Assert.Equal("<size=45>둘기 최대치 증가</size>\n6 -> 7\n최대 개체 수가 증가한다.", game.PF.IT.itemText[0].text);
+        Assert.Equal("320", game.PF.IT.itemPriceText[0].text);
+        Assert.Equal("0 / 6", game.PF.doveCountTxt.text);
+        Assert.Equal(2.9f, (float)game.PF.eatSpeed);
+        Assert.Equal("buy", game.PF.SM.SFXAS.lastShot.name);
+    }
+
+    [Fact]
+    public void DiaItemsCostDiaAndShowWhatTheyBring()
+    {
+        using var game = new Game("DIA", 1000, "firstRewoard", false);
+        game.Click("OpenItem", "Item2", "Item6", "Item7", "Item8", "Item9", "Item10", "ItemMove", "ItemPlus");
+        Assert.Equal("(5 / 5)", game.PF.foodText.text);
+        Assert.Equal((1000 - 1 - 5 * 50 - 100 - 100).ToString("n0"), game.PF.diaText.text);
+        Assert.True(ObscuredPrefs.GetBool("ISFIREDOVE"));
+        foreach (var shown in new[] { game.PF.IT.hamsterIdle, game.PF.IT.rabbit, game.PF.IT.beaverActive, game.PF.IT.mimicActive, game.PF.IT.foodAutoActive, game.PF.IT.moveOnOffBtn, game.PF.IT.plusOnOffBtn, game.PF.GB.cupidOnOff })
+            Assert.True(shown.activeInHierarchy, shown.name);
+        Assert.Equal("최고레벨", game.PF.IT.moveOnOffText.text);
+    }
+
+    [Fact]
+    public void CupidBringsTwoDovesOfATierTogetherUnderAHeart()
+    {
+        using var game = new Game("cupidPRICE", 1, "DOVE4", 2);
+        game.Step(30f);
+        Assert.True(game.PF.doveList.TrueForAll(d => d.GetComponent<DoveEat>().isCupid));
+        game.Step(1.1f);
+        Assert.Equal(1, game.Doves("DOVE5"));
+        Assert.Equal("cupid", game.PF.SM.SFXAS.lastShot.name);
+        Assert.True(game.PF.IT.rabbitAttack.activeSelf);
+        game.Step(2f);
+        Assert.Equal("1 / 1", game.PF.TP.troCountText[7].text);
+    }
+
+    [Fact]
+    public void BeaverTimeChangesTheMusicAndSpeedsUpPecking()
+    {
+        using var game = new Game("beaverPRICE", 1);
+        game.Step(200f, 0.1f);
+        Assert.True(game.PF.IT.beaverTimeText.activeSelf);
+        game.Step(2.1f);
+        Assert.Equal("beaver", game.PF.SM.GetComponent<AudioSource>().clip.name);
+        Assert.Equal("beaver_text", game.PF.SM.SFXAS.lastShot.name);
+        Assert.Equal(0.1f, (float)game.PF.eatSpeed);
+        Assert.True(game.PF.IT.lightActive.activeSelf);
+        game.Step(5f);
+        Assert.Equal("bgm", game.PF.SM.GetComponent<AudioSource>().clip.name);
+        Assert.Equal(3f, (float)game.PF.eatSpeed);
+        Assert.Equal("1 / 1", game.PF.TP.troCountText[5].text);
+    }
+
+    [Fact]
+    public void TheMimicBoxOpensAndItsButtonGivesDia()
+    {
+        using var game = new Game("mimicPRICE", 1);
+        Assert.Equal("Mimic is not interactable", game.scene.Click("Mimic"));
+        game.Step(300f, 0.1f);
+        Assert.Equal("mimic_wave", game.PF.SM.SFXAS.lastShot.name);
+        game.Click("Mimic");
+        game.Step(1f);
+        Assert.Equal("1", game.PF.diaText.text);
+        Assert.Equal("1 / 1", game.PF.TP.troCountText[8].text);
+        Assert.Equal("Mimic is not interactable", game.scene.Click("Mimic"));
+    }
+
+    [Fact]
+    public void AutoFoodThrowsFoodWhileItsToggleIsOn()
+    {
+        using var game = new Game("foodAutoPRICE", 1);
+        game.Step(31.5f);
+        Assert.Equal("(4 / 5)", game.PF.foodText.text);
+        game.Click("FoodAutoToggle");
+        game.Step(31f);
+        Assert.Single(game.PF.doveList);
+    }
+
+    [Fact]
+    public void TheEggAppearsCracksUnderTapsAndGivesFeathersOrDia()
+    {
+        using var game = new Game("BOOLDOVE1", true);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Assert.False(game.PF.eggPrefab.activeSelf);
+        game.Step(100f, 0.1f);
+        Assert.True(game.PF.eggPrefab.activeSelf);
+        var egg = game.PF.eggTr.position;
+        for (int i = 0; i < 4; i++) game.Play(game.scene.Tap(egg.x, egg.y));
+        Assert.Equal("egg3", game.PF.eggPrefab.GetComponent<SpriteRenderer>().sprite.name);
+        game.Step(2.5f);
+        Assert.False(game.PF.eggPrefab.activeSelf);
+        Assert.True(game.PF.coinText.text == "10" || game.PF.diaText.text == "1");
+        Assert.Equal("1 / 1", game.PF.TP.troCountText[9].text);
+    }
 }
