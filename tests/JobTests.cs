@@ -174,10 +174,10 @@ public class JobTests
     public void AutoFoodThrowsFoodWhileItsToggleIsOn()
     {
         using var game = new Game("foodAutoPRICE", 1);
-        game.Step(31.5f);
+        game.Step(33f);
         Assert.Equal("(4 / 5)", game.PF.foodText.text);
         game.Click("FoodAutoToggle");
-        game.Step(31f);
+        game.Step(33f);
         Assert.Single(game.PF.doveList);
     }
 
