@@ -1,5 +1,6 @@
 using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
+using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
@@ -67,7 +68,10 @@ public class JobTests
         Assert.True(game.PF.secondText.gameObject.activeSelf);
         game.Step(8f);
         Assert.NotEqual(start, dove.transform.position);
-        Assert.Equal((int)(-dove.transform.position.y * 100f), dove.GetComponentsInChildren<SpriteRenderer>()[0].sortingOrder);
+        dove.transform.DOKill();
+        dove.transform.position = new Vector3(0f, 1.5f);
+        game.Step(0.05f);
+        Assert.Equal(-150, dove.GetComponentsInChildren<SpriteRenderer>()[0].sortingOrder);
         dove.transform.position = new Vector3(0f, 6f);
         game.Step(1.1f);
         Assert.InRange(dove.transform.position.y, -4.95f, 4.15f);
@@ -196,5 +200,133 @@ public class JobTests
         Assert.False(game.PF.eggPrefab.activeSelf);
         Assert.True(game.PF.coinText.text == "10" || game.PF.diaText.text == "1");
         Assert.Equal("1 / 1", game.PF.TP.troCountText[9].text);
+    }
+
+    [Fact]
+    public void AReachedTrophyGivesDiaAndSetsTheNextGoal()
+    {
+        using var game = new Game("TROFOODCOUNT", 4);
+        Assert.True(game.PF.TP.mark.activeSelf);
+        game.Click("OpenTrophy", "Trophy1");
+        game.Step(1f);
+        Assert.Equal("1", game.PF.diaText.text);
+        Assert.Equal("6회 먹이 주기", game.PF.TP.troText[1].text);
+        Assert.Equal("1 / 6", game.PF.TP.troCountText[1].text);
+        Assert.False(game.PF.TP.troBtnActive[1].interactable);
+        Assert.False(game.PF.TP.mark.activeSelf);
+    }
+
+    [Fact]
+    public void TheDogamShowsFoundDovesAndMutantsAndSwapsTheirSkins()
+    {
+        using var game = new Game("BOOLDOVE3", true, "MUTANTOPEN4", true, "MUTANTOPEN5", true, "DOVE5", 1);
+        Assert.Equal("1 / 5+1", game.PF.doveCountTxt.text);
+        game.Click("OpenDogam");
+        Assert.Equal("Dogam4 is not shown", game.scene.Click("Dogam4"));
+        game.Click("Dogam3");
+        Assert.Equal("3. 닭둘기", game.PF.dogamPopupNameText.text);
+        game.Click("DogamClose", "DogamMutants", "Mutant5");
+        Assert.Equal("보유능력 : 깃털 2배 아이템 시간 2분 증가", game.PF.MD.mutantDogamPopupAbilityText.text);
+        game.Click("MutantChange");
+        Assert.Equal("원래대로", game.PF.MD.mutantChangeBtnText.text);
+        Assert.Equal("mutant5_0", game.PF.doveList[0].GetComponent<DoveEat>().dove_0.GetComponent<SpriteRenderer>().sprite.name);
+        game.Start();
+        Assert.Equal("mutant5_0", game.PF.doveList[0].GetComponent<DoveEat>().dove_0.GetComponent<SpriteRenderer>().sprite.name);
+    }
+
+    [Fact]
+    public void PanelsOpenAndCloseAndEveryTenthOpeningShowsAnAd()
+    {
+        using var game = new Game();
+        game.Click("OpenItem");
+        Assert.True(game.PF.PN.itemPanel.activeSelf && game.PF.PN.backArrow.activeSelf);
+        Assert.False(game.PF.isPanel);
+        game.Click("BackArrow");
+        Assert.False(game.PF.PN.itemPanel.activeSelf);
+        game.Play(new System.Action[] { () => Input.Press(KeyCode.Escape) });
+        Assert.True(game.PF.PN.exitPanel.activeSelf);
+        for (int i = 1; i < 109; i++) game.Click("OpenShop", "OpenShop");
+        Assert.Equal(10, Engine.log.FindAll(l => l.StartsWith("interstitial")).Count);
+        Assert.False(game.PF.BOLAD.activeSelf);
+        game.Click("OpenItem");
+        Assert.True(game.PF.BOLAD.activeSelf);
+        game.Click("BOLLink", "OpenSetting", "Exit", "ExitYes");
+        Assert.Contains("open https://play.google.com/store/apps/details?id=com.EldaLin.BOG", Engine.log);
+        Assert.True(Engine.quit);
+    }
+
+    [Fact]
+    public void BackgroundsAreBoughtForDiaAppliedAndKept()
+    {
+        using var game = new Game("DIA", 100);
+        game.Click("OpenItem", "ItemTab1", "BgNext");
+        Assert.True(game.PF.BG.buyBtn.activeSelf);
+        game.Click("BgBuy");
+        Assert.Equal("0", game.PF.diaText.text);
+        Assert.Equal("적용하기", game.PF.BG.selectText.text);
+        game.Click("BgSelect");
+        Assert.Equal("현재배경", game.PF.BG.selectText.text);
+        game.Start();
+        Assert.Equal("bg1_0", game.PF.BG.backImage[0].sprite.name);
+    }
+
+    [Fact]
+    public void SettingsTurnSoundOffTakeCouponsOnceAndLowerTheFrameRate()
+    {
+        using var game = new Game();
+        var setting = (Setting)game.scene.behaviours["Setting"];
+        game.Click("OpenSetting", "BGM", "SFX", "Low", "Coupon");
+        Assert.False(game.PF.SM.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(Color.gray, setting.colorBGM.color);
+        Assert.True(game.PF.SM.SFXAS.mute);
+        Assert.Equal(30, Application.targetFrameRate);
+        var result = setting.cp_resultText;
+        foreach (var (code, said) in new[] { ("million", "<color=#BB1313>다이아 100</color>개를 얻었습니다."), ("million", "<color=#BB1313>이미 사용한 쿠폰입니다.</color>"), ("nope", "<color=#BB1313>존재하지않는 쿠폰입니다.</color>") })
+        {
+            Assert.Null(game.scene.Type("CouponInput", code));
+            game.Click("CouponOK");
+            Assert.Equal(said, result.text);
+        }
+        Assert.Equal("100", game.PF.diaText.text);
+        game.Click("Credit");
+        Assert.True(setting.creditPanel.activeSelf);
+        game.Click("Cafe");
+        Assert.Contains("open http://cafe.naver.com/eldalin", Engine.log);
+    }
+
+    [Fact]
+    public void RewardedAdsDoubleFeathersAndGiveDiaThenCoolDown()
+    {
+        using var game = new Game("DOVE1", 1);
+        game.Click("OpenItem", "Ad0", "Ad1");
+        Assert.False(game.PF.UA.BtnArr[0].interactable);
+        Assert.True(game.PF.UA.BtnArr2[1].activeSelf);
+        game.Step(3f);
+        Assert.Equal("2", game.PF.coinText.text);
+        Assert.Equal("3", game.PF.diaText.text);
+        Assert.Equal("<size=45>5분동안 깃털 2배</size>\n쿨타임 04:57\n깃털2배를 위해 광고시청", game.PF.UA.BtnText[0].text);
+    }
+
+    [Fact]
+    public void ReviewAndLikeGiveDia()
+    {
+        using var game = new Game();
+        game.Click("OpenSetting", "Review", "ReviewOK", "Like", "LikeOK");
+        game.Step(2f);
+        Assert.Equal("15", game.PF.diaText.text);
+        Assert.Contains("open https://play.google.com/store/apps/details?id=com.EldaLin.DoveGame", Engine.log);
+        Assert.False(game.PF.PN.reviewPanel.activeSelf);
+    }
+
+    [Fact]
+    public void FieldTogglesFlipTheirPadAndAreKept()
+    {
+        using var game = new Game("MOVEONOFFBUY", true, "PLUSONOFFBUY", true, "cupidPRICE", 1, "foodAutoPRICE", 1);
+        game.Click("MoveToggle", "PlusToggle", "CupidToggle", "FoodAutoToggle");
+        game.Start();
+        Assert.False(game.PF.isMoveOnOff || game.PF.isPlusOnOff || game.PF.isCupidOnOff || game.PF.isFoodAutoOnOff);
+        Assert.Equal("move_off plus_off cupid_off foodauto_off", string.Join(" ", game.PF.moveOnOffImg.sprite.name, game.PF.plusOnOffImg.sprite.name, game.PF.cupidOnOffImg.sprite.name, game.PF.foodAutoOnOffImg.sprite.name));
+        game.Click("MoveToggle");
+        Assert.Equal("move_on", game.PF.moveOnOffImg.sprite.name);
     }
 }
