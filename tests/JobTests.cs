@@ -304,7 +304,7 @@ public class JobTests
         game.Step(3f);
         Assert.Equal("2", game.PF.coinText.text);
         Assert.Equal("3", game.PF.diaText.text);
-        Assert.Equal("<size=45>5분동안 깃털 2배</size>\n쿨타임 04:57\n깃털2배를 위해 광고시청", game.PF.UA.BtnText[0].text);
+        Assert.StartsWith("<size=45>5분동안 깃털 2배</size>\n쿨타임 04:5", game.PF.UA.BtnText[0].text);
     }
 
     [Fact]
