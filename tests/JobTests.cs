@@ -329,4 +329,80 @@ public class JobTests
         game.Click("MoveToggle");
         Assert.Equal("move_on", game.PF.moveOnOffImg.sprite.name);
     }
+
+    [Fact]
+    public void SoundsPlayOnTheirEvents()
+    {
+        using var game = new Game("DIA", 100);
+        var sfx = game.PF.SM.SFXAS;
+        game.Click("Food");
+        Assert.Equal("button", sfx.lastShot.name);
+        game.Step(3.1f);
+        Assert.Equal("smoke", sfx.lastShot.name);
+        game.Click("OpenItem", "Item9");
+        Assert.Equal("buy", sfx.lastShot.name);
+    }
+
+    [Fact]
+    public void AGameClockAheadOfTheWallClockShowsTheHackPanelThenQuits()
+    {
+        using var game = new Game();
+        Time.wallClock = () => 0f;
+        game.Step(2f);
+        Assert.True(((SpeedHack)game.scene.behaviours["SpeedHack"]).hackPanel.activeSelf);
+        Assert.False(Engine.quit);
+        game.Step(3.1f);
+        Assert.True(Engine.quit);
+    }
+
+    [Fact]
+    public void ShareAsksForThePermissionThenSharesTheScreen()
+    {
+        using var game = new Game();
+        game.Click("OpenShare", "ShareScreen");
+        game.Step(1.2f);
+        var shared = Engine.log.Find(l => l.StartsWith("share 비둘기키우기! 같이해요! "));
+        Assert.NotNull(shared);
+        Assert.True(File.Exists(shared.Substring("share 비둘기키우기! 같이해요! ".Length)));
+    }
+
+    [Fact]
+    public void CoolDownBarsFillOverTheirTime()
+    {
+        using var game = new Game("firstRewoard", false, "FOODCOUNT", 0);
+        game.Step(15f);
+        Assert.InRange(game.PF.GB.cupidBar.fillAmount, 0.45f, 0.5f);
+        Assert.InRange(game.PF.FD.foodCooltime.fillAmount, 0.1f, 0.15f);
+    }
+
+    [Fact]
+    public void TheRotatorExampleTurnsAroundY()
+    {
+        using var game = new Game();
+        var rotator = game.scene.behaviours["ActRotatorExample"].transform;
+        var y = rotator.eulerAngles.y;
+        game.Step(2f);
+        Assert.Equal(10f, rotator.eulerAngles.y - y, 2);
+    }
+
+    [Fact]
+    public void LastTierDovesAddTheirCountInPercentToEachPeck()
+    {
+        using var game = new Game("DOVE42", 2);
+        game.Click("OpenItem", "ItemTab2");
+        Assert.Equal("팝콘둘기 : 2마리\n깃털 + 2%", game.PF.GI.lastDoveText.text);
+        game.Step(3f);
+        Assert.Equal((2 * (8407925 + 168158)).ToString("n0"), game.PF.coinText.text);
+    }
+
+    [Fact]
+    public void TheTutorialShowsOnANewGameAndTheTipAfter45Seconds()
+    {
+        using (var game = new Game())
+            Assert.True(game.PF.tutoActive.activeSelf);
+        using var tipped = new Game("TUTORIAL", 6);
+        Assert.False(tipped.PF.tutoActive.activeSelf);
+        tipped.Step(45f);
+        Assert.True(tipped.PF.tutoActive.activeSelf);
+    }
 }
