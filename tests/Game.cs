@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,8 +25,6 @@ public sealed class Game : IDisposable
             else ObscuredPrefs.SetBool(key, (bool)save[i + 1]);
         }
         ObscuredPrefs.Save();
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Advertisement.result = ShowResult.Finished;
         Start();
     }
 
@@ -63,7 +60,8 @@ public sealed class Game : IDisposable
 
     public void Dispose()
     {
-        Assert.DoesNotContain(Engine.log, line => line.StartsWith("Exception"));
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Directory.Delete(dir, true);
+        Assert.DoesNotContain(Engine.log, line => line.StartsWith("Exception"));
     }
 }
