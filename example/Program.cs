@@ -20,7 +20,7 @@ static class Program
 
     static void Main()
     {
-        var data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DoveGame");
+        var data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "DoveGame");
         Engine.Boot(data);
         Console.WriteLine("save file: " + Path.Combine(data, "save.dat"));
         scene = Scene.Title();
@@ -123,10 +123,10 @@ static class Program
     {
         if (!scene.behaviours.TryGetValue(name, out var b)) return "no component " + name + "; there are " + string.Join(", ", scene.behaviours.Keys);
         Console.WriteLine($"{b.gameObject.name} {(b.gameObject.activeInHierarchy ? "shown" : "hidden")} at {b.transform.position}, rotation {b.transform.eulerAngles}");
-        foreach (var field in b.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        foreach (var field in b.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
         {
             var value = field.GetValue(b);
-            var items = value is Array a && !(value is Sprite[]) ? a.Cast<object>().Select(Describe) : new[] { Describe(value) };
+            var items = value is Array a ? a.Cast<object>().Select(v => v is string ? null : Describe(v)) : new[] { Describe(value) };
             if (items.All(s => s != null) && items.Any()) Console.WriteLine($"  {field.Name}: {string.Join(" | ", items)}");
         }
         return null;
@@ -136,7 +136,7 @@ static class Program
     {
         Text t => $"\"{Shown(t).Replace("\n", "\\n")}\"",
         Button b => b.interactable ? "on" : "off",
-        Image i => $"{i.sprite?.name} {i.fillAmount:0.00}",
+        Image i => (i.sprite != null ? i.sprite.name : i.color.ToString()) + (i.fillAmount < 1f ? $" filled {i.fillAmount:0.00}" : ""),
         GameObject o => o.name + (o.activeInHierarchy ? " shown" : " hidden"),
         RectTransform r => $"{r.sizeDelta.x:0}x{r.sizeDelta.y:0}",
         string s => s,
