@@ -92,7 +92,13 @@ public class Scene
         return o;
     }
 
-    static RectTransform Rect(string name, GameObject parent, bool active = true) => (RectTransform)new GameObject(name, typeof(RectTransform)) { }.Also(o => { o.transform.SetParent(parent.transform); o.SetActive(active); }).transform;
+    static RectTransform Rect(string name, GameObject parent, bool active = true)
+    {
+        var o = new GameObject(name, typeof(RectTransform));
+        o.transform.SetParent(parent.transform);
+        o.SetActive(active);
+        return (RectTransform)o.transform;
+    }
 
     Button Wire(string name, Button button, params UnityAction[] calls)
     {
@@ -358,7 +364,7 @@ public class Scene
         // trophies
         var TP = PF.TP;
         UnityAction[] claims = { TP.NewDoveBtn, TP.FoodCountBtn, TP.MoneyBtn, TP.MixBtn, null, TP.DanceBtn, null, TP.CupidBtn, TP.MimicBtn, TP.EggBtn };
-        TP.troBtnActive = Many(10, i => claims[i] == null ? Btn("Trophy" + i, PN.trophyPanel) : Btn("Trophy" + i, PN.trophyPanel, claims[i]));
+        TP.troBtnActive = Many(10, i => claims[i] == null ? Btn("Trophy" + i, PN.trophyPanel).Also(b => b.interactable = false) : Btn("Trophy" + i, PN.trophyPanel, claims[i]));
         TP.troBtnActive2 = Many(10, i => Obj("TrophyLock", TP.troBtnActive[i].gameObject));
         TP.troText = Many(10, i => Txt("TrophyText", TP.troBtnActive[i].gameObject));
         TP.troCountText = Many(10, i => Txt("TrophyCount", TP.troBtnActive[i].gameObject));
