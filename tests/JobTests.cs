@@ -146,7 +146,7 @@ public class JobTests
     [Fact]
     public void BeaverTimeChangesTheMusicAndSpeedsUpPecking()
     {
-        using var game = new Game("beaverPRICE", 1);
+        using var game = new Game("beaverPRICE", 1, "DOVE1", 5);
         game.Step(200f, 0.1f);
         Assert.True(game.PF.IT.beaverTimeText.activeSelf);
         game.Step(2.1f);
@@ -154,9 +154,13 @@ public class JobTests
         Assert.Equal("beaver_text", game.PF.SM.SFXAS.lastShot.name);
         Assert.Equal(0.1f, (float)game.PF.eatSpeed);
         Assert.True(game.PF.IT.lightActive.activeSelf);
+        long before = ObscuredPrefs.GetLong("COIN");
         game.Step(5f);
+        long beaverTime = ObscuredPrefs.GetLong("COIN") - before;
         Assert.Equal("bgm", game.PF.SM.GetComponent<AudioSource>().clip.name);
         Assert.Equal(3f, (float)game.PF.eatSpeed);
+        game.Step(5f);
+        Assert.True(beaverTime > 3 * (ObscuredPrefs.GetLong("COIN") - before - beaverTime));
         Assert.Equal("1 / 1", game.PF.TP.troCountText[5].text);
     }
 
