@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api), an ad service: no ad is fetched or drawn. A loaded
-// interstitial, when shown, closes at once and raises AdClosed.
+// interstitial, when shown, closes at once and raises AdClosed; like the real one it is used once and
+// loads no ad after it has been shown.
 using System;
 using UnityEngine;
 
@@ -24,16 +25,17 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly string adUnitId;
-        bool loaded;
+        bool loaded, shown;
         public event EventHandler<EventArgs> AdClosed;
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) => loaded = true;
+        public void LoadAd(AdRequest request) => loaded = !shown;
 
         public void Show()
         {
             if (!loaded) return;
             loaded = false;
+            shown = true;
             Engine.log.Add("interstitial " + adUnitId);
             AdClosed?.Invoke(this, EventArgs.Empty);
         }

@@ -9,6 +9,8 @@ public class AdMob : MonoBehaviour
     
     public void EventADclose(System.Object sender, EventArgs args)
     {
+        interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
+        interstitial.AdClosed += EventADclose;
         AdRequest.Builder builder = new AdRequest.Builder();
         AdRequest adRequest = builder.AddTestDevice("SIMULATOR").AddTestDevice("TEST_DEVICE_ID_1").AddTestDevice("TEST_DEVICE_ID_2").AddTestDevice("TEST_DEVICE_ID_3")
                                      .Build();
