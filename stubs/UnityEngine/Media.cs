@@ -57,6 +57,14 @@ namespace UnityEngine
         }
     }
 
+    public enum EventType { Layout, Repaint }
+
+    public class Event
+    {
+        public static Event current;
+        public EventType type;
+    }
+
     public static class GUI
     {
         public static GUISkin skin;
