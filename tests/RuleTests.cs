@@ -77,6 +77,10 @@ public class RuleTests
         {
             off.Play(off.scene.Drag(0, 1));
             Assert.Equal(2, off.Doves("DOVE1"));
+            var dragged = off.PF.doveList[0].transform;
+            dragged.position = new Vector3(0f, 6f);
+            off.Step(1.1f);
+            Assert.InRange(dragged.position.y, -4.95f, 4.15f);
         }
         using var magic = new Game("DOVE1", 2, "ISFIREDOVE", true, "FIREDOVEPRECENT", 101, "BOOLDOVE3", true);
         magic.Play(magic.scene.Drag(0, 1));

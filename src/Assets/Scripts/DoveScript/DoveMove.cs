@@ -82,6 +82,8 @@ public class DoveMove : MonoBehaviour
                     }
                     return;
                 }
+                else if (touchUp != null)
+                    touchUp.GetComponent<DoveEat>().isTouch = false;
             }
             else if (bMouseButtonDown && touchUp != null && !touchUp.GetComponent<DoveEat>().isCupid)
             {
