@@ -336,20 +336,21 @@ public class Item : MonoBehaviour
 
     private void EatSpeedText()
     {
-        PF.eatSpeed = ObscuredPrefs.GetFloat("EATSPEED", 3.0f);
+        ObscuredFloat eatSpeed = ObscuredPrefs.GetFloat("EATSPEED", 3.0f);
+        if (!PF.beaverHamster) PF.eatSpeed = eatSpeed;
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.eatSpeed + "PRICE");
         if ((int)itemPrice >= priceEatSpeed.Length)
         {
             itemBtn[1].interactable = false;
-            itemText[1].text = "<size=45>쪼는 시간 감소</size>\n" + PF.eatSpeed.ToString("0.0") + "초" +
+            itemText[1].text = "<size=45>쪼는 시간 감소</size>\n" + eatSpeed.ToString("0.0") + "초" +
                                "\n더 자주 쪼아댄다.";
             itemPriceText[1].text = "최고레벨";
         }
         else
         {
            
-            itemText[1].text = "<size=45>쪼는 시간 감소</size>\n" + PF.eatSpeed.ToString("0.0") + "초" + " -> " +
+            itemText[1].text = "<size=45>쪼는 시간 감소</size>\n" + eatSpeed.ToString("0.0") + "초" + " -> " +
                                arrEatSpeed[itemPrice + 1].ToString("0.0") +
                                "초" + "\n더 자주 쪼아댄다.";
             itemPriceText[1].text = priceEatSpeed[itemPrice].ToString("n0");

@@ -31,7 +31,7 @@ public class GageBar : MonoBehaviour {
 		
 		float time = 0f;
 
-		while (time <= maxTime) {
+		while (time < maxTime) {
 			yield return new WaitForSeconds (1f);
 
 			time++;
@@ -45,7 +45,7 @@ public class GageBar : MonoBehaviour {
 
 		float time = 0f;
 
-		while (time <= maxTime) {
+		while (time < maxTime) {
 			yield return new WaitForSeconds (1f);
 
 			time++;
