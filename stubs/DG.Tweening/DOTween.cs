@@ -68,6 +68,8 @@ namespace DG.Tweening
             return s;
         }
 
+        public static bool IsTweening(object targetOrId) => active.Exists(t => t.target == targetOrId);
+
         internal static Tween To(object target, float duration, Func<Action<float>> begin)
         {
             var t = new Tween { target = target, duration = duration, begin = begin };

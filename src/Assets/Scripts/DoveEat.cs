@@ -103,7 +103,7 @@ public class DoveEat : MonoBehaviour
     void Update()
     {
         if (tr.position.x <= -PF.pos.x + 0.5f || tr.position.x >= PF.pos.x - 0.5f || tr.position.y <= -4.95f || tr.position.y >= 4.15f)
-            if (!DoveMove.bMouseButtonDown && !isCupid && !isTouch)
+            if (!DoveMove.bMouseButtonDown && !isCupid && !isTouch && !DOTween.IsTweening(tr))
             {
                 float dirX = Random.Range(-PF.pos.x + 0.5f, PF.pos.x - 0.5f);
                 float dirY = Random.Range(-PF.pos.y + 0.5f, PF.pos.y - 0.5f);
