@@ -324,8 +324,8 @@ public class Item : MonoBehaviour
             ObscuredPrefs.SetInt(ItemName.eatSpeed + "PRICE", itemPrice);
             ObscuredPrefs.Save();
             
-            PF.SecondText();
             EatSpeedText();
+            PF.SecondText();
             PF.SM.BuyBTN();
         }
         else

@@ -106,13 +106,14 @@ public class JobTests
     [Fact]
     public void AFeatherUpgradeCostsFeathersAndRaisesItsLevel()
     {
-        using var game = new Game("COIN", 1000L);
+        using var game = new Game("COIN", 1000L, "DOVE1", 1);
         game.Click("OpenItem", "Item0", "Item1");
         Assert.Equal("740", game.PF.coinText.text);
         Assert.Equal("<size=45>둘기 최대치 증가</size>\n6 -> 7\n최대 개체 수가 증가한다.", game.PF.IT.itemText[0].text);
         Assert.Equal("320", game.PF.IT.itemPriceText[0].text);
-        Assert.Equal("0 / 6", game.PF.doveCountTxt.text);
+        Assert.Equal("1 / 6", game.PF.doveCountTxt.text);
         Assert.Equal(2.9f, (float)game.PF.eatSpeed);
+        Assert.Equal("초당 획득 깃털 :" + (1 / 2.9f), game.PF.secondText.text);
         Assert.Equal("buy", game.PF.SM.SFXAS.lastShot.name);
     }
 
