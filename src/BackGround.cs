@@ -35,7 +35,7 @@ public class BackGround : MonoBehaviour
     {
         count = 0;
         SelectBG();
-        ObscuredPrefs.SetBool("ISBGBUY" + (int)0, true);
+        ObscuredPrefs.SetBool("ISBGBUY" + 0, true);
         ObscuredPrefs.Save();
     }
 

@@ -228,13 +228,13 @@ public class Item : MonoBehaviour
                 ObscuredPrefs.GetInt(ItemName.foodUpgrade + "PRICE");
             ObscuredPrefs.SetBool("FOODUPGRADEREFUND", false);
 
-            if ((int)itemPrice >= 17)
+            if (itemPrice >= 17)
             {
                 PF.CountPlusLong("COIN", 11362910772);
-                if ((int)itemPrice >= 18)
+                if (itemPrice >= 18)
                 {
                     PF.CountPlusLong("COIN", 47724225241);
-                    if ((int)itemPrice == 19)
+                    if (itemPrice == 19)
                     {
                         PF.CountPlusLong("COIN", 153172037203);
                     }
@@ -261,7 +261,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.doveMaxCount + "PRICE");
         ObscuredLong coin = ObscuredPrefs.GetLong("COIN");
 
-        if ((long)coin >= priceDoveCount[itemPrice])
+        if (coin >= priceDoveCount[itemPrice])
         {
             PF.CountSubLong("COIN", priceDoveCount[itemPrice]);
             PF.CoinCreate();
@@ -289,7 +289,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt("DOVEMAXCOUNT", 5);
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.doveMaxCount + "PRICE");
-        if ((int)itemPrice >= priceDoveCount.Length)
+        if (itemPrice >= priceDoveCount.Length)
         {
             itemBtn[0].interactable = false;
             itemText[0].text = "<size=45>둘기 최대치 증가</size>\n" + doveMaxCount + "\n최대 개체 수가 증가한다.";
@@ -313,7 +313,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.eatSpeed + "PRICE");
         ObscuredLong coin = ObscuredPrefs.GetLong("COIN");
 
-        if ((long)coin >= priceEatSpeed[itemPrice])
+        if (coin >= priceEatSpeed[itemPrice])
         {
             PF.CountSubLong("COIN", priceEatSpeed[itemPrice]);
             PF.CoinCreate();
@@ -340,7 +340,7 @@ public class Item : MonoBehaviour
         if (!PF.beaverHamster) PF.eatSpeed = eatSpeed;
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.eatSpeed + "PRICE");
-        if ((int)itemPrice >= priceEatSpeed.Length)
+        if (itemPrice >= priceEatSpeed.Length)
         {
             itemBtn[1].interactable = false;
             itemText[1].text = "<size=45>쪼는 시간 감소</size>\n" + eatSpeed.ToString("0.0") + "초" +
@@ -367,9 +367,9 @@ public class Item : MonoBehaviour
 
         ObscuredInt dia = ObscuredPrefs.GetInt("DIA");
 
-        if ((int)dia >= 1)
+        if (dia >= 1)
         {
-            if ((int)foodCount < (int)foodMaxCount)
+            if (foodCount < foodMaxCount)
             {
                 PF.CountSub("DIA", 1);
                 ObscuredPrefs.SetInt("FOODCOUNT", foodMaxCount);
@@ -397,7 +397,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.foodTime + "PRICE");
         ObscuredLong coin = ObscuredPrefs.GetLong("COIN");
 
-        if ((long)coin >= priceFoodTime[itemPrice])
+        if (coin >= priceFoodTime[itemPrice])
         {
             PF.CountSubLong("COIN", priceFoodTime[itemPrice]);
             PF.CoinCreate();
@@ -423,7 +423,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetFloat("FOODTIME", 7.0f);
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.foodTime + "PRICE");
-        if ((int)itemPrice >= priceFoodTime.Length)
+        if (itemPrice >= priceFoodTime.Length)
         {
             itemBtn[3].interactable = false;
             itemText[3].text = "<size=45>먹이 생성 시간 감소</size>\n" + foodTime.ToString("0.0") + "초" +
@@ -449,7 +449,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.foodUpgrade + "PRICE");
         ObscuredLong coin = ObscuredPrefs.GetLong("COIN");
 
-        if ((long)coin >= priceFoodUpgrade[itemPrice])
+        if (coin >= priceFoodUpgrade[itemPrice])
         {
             PF.CountSubLong("COIN", priceFoodUpgrade[itemPrice]);
             PF.CoinCreate();
@@ -483,7 +483,7 @@ public class Item : MonoBehaviour
             foodUpgradeImg[i].sprite = foodArr[foodUpgrade - 1];
         }
 
-        if ((int)itemPrice >= priceFoodUpgrade.Length)
+        if (itemPrice >= priceFoodUpgrade.Length)
         {
             itemBtn[4].interactable = false;
             itemText[4].text = "<size=45>먹이 업그레이드</size>\n" + foodUpgrade +
@@ -509,7 +509,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.foodMaxCount + "PRICE");
         ObscuredLong coin = ObscuredPrefs.GetLong("COIN");
 
-        if ((long)coin >= priceFoodMaxCount[itemPrice])
+        if (coin >= priceFoodMaxCount[itemPrice])
         {
             PF.CountSubLong("COIN", priceFoodMaxCount[itemPrice]);
             PF.CoinCreate();
@@ -537,7 +537,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt("FOODMAXCOUNT", 5);
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.foodMaxCount + "PRICE");
-        if ((int)itemPrice >= priceFoodMaxCount.Length)
+        if (itemPrice >= priceFoodMaxCount.Length)
         {
             itemBtn[5].interactable = false;
             itemText[5].text =
@@ -563,7 +563,7 @@ public class Item : MonoBehaviour
         ObscuredInt dia =
             ObscuredPrefs.GetInt("DIA");
 
-        if ((int)dia >= priceMagic[itemPrice])
+        if (dia >= priceMagic[itemPrice])
         {
             PF.CountSub("DIA", priceMagic[itemPrice]);
             PF.DiaCreate();
@@ -590,7 +590,7 @@ public class Item : MonoBehaviour
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.magic + "PRICE");
 
-        if (priceMagic.Length <= (int)itemPrice)
+        if (priceMagic.Length <= itemPrice)
         {
             hamsterIdle.SetActive(true);
             itemBtn[6].interactable = false;
@@ -599,12 +599,12 @@ public class Item : MonoBehaviour
             itemPriceText[6].text = "최고레벨";
             return;
         }
-        else if ((int)itemPrice <= 0)
+        else if (itemPrice <= 0)
         {
             itemText[6].text = "<size=45>햄스터 매직</size>\n" + arrMagic[itemPrice] +
                                "%" + "\n<size=35>확률로 합칠때 2단계 상승</size>";
         }
-        else if ((int)itemPrice >= 0)
+        else if (itemPrice >= 0)
         {
             hamsterIdle.SetActive(true);
            
@@ -626,7 +626,7 @@ public class Item : MonoBehaviour
         ObscuredInt dia =
             ObscuredPrefs.GetInt("DIA");
 
-        if ((int)dia >= priceCupid[itemPrice])
+        if (dia >= priceCupid[itemPrice])
         {
             PF.CountSub("DIA", priceCupid[itemPrice]);
             PF.DiaCreate();
@@ -648,7 +648,7 @@ public class Item : MonoBehaviour
     {
         ObscuredInt itemPrice = ObscuredPrefs.GetInt(ItemName.cupid + "PRICE");
 
-        if (priceCupid.Length <= (int)itemPrice)
+        if (priceCupid.Length <= itemPrice)
         {
             rabbit.SetActive(true);
             PF.GB.cupidPos.SetActive(true);
@@ -660,11 +660,11 @@ public class Item : MonoBehaviour
             itemPriceText[7].text = "최고레벨";
             return;
         }
-        else if ((int)itemPrice <= 0)
+        else if (itemPrice <= 0)
         {
             itemText[7].text = "<size=45>큐피트의 화살</size>\n30초 마다\n자동으로 합친다.";
         }
-        else if ((int)itemPrice >= 0)
+        else if (itemPrice >= 0)
         {
             rabbit.SetActive(true);
             PF.GB.cupidPos.SetActive(true);
@@ -682,11 +682,11 @@ public class Item : MonoBehaviour
         while (true)
         {
             ObscuredInt price = ObscuredPrefs.GetInt(ItemName.cupid + "PRICE");
-            ObscuredInt cupidTime = (int)arrCupid[price] - PF.cupidMinus - PF.allCoolTime;
+            ObscuredInt cupidTime = arrCupid[price] - PF.cupidMinus - PF.allCoolTime;
             StartCoroutine(PF.GB.cupidTime(cupidTime));
             yield return new WaitForSeconds(cupidTime);
             price = ObscuredPrefs.GetInt(ItemName.cupid + "PRICE");
-            if ((int)price >= 1)
+            if (price >= 1)
             {
                 PF.DoveList();
                 if (PF.isCupidStart)
@@ -714,7 +714,7 @@ public class Item : MonoBehaviour
         ObscuredInt dia =
             ObscuredPrefs.GetInt("DIA");
 
-        if ((int)dia >= priceBeaver[itemPrice])
+        if (dia >= priceBeaver[itemPrice])
         {
             PF.CountSub("DIA", priceBeaver[itemPrice]);
             PF.DiaCreate();
@@ -737,7 +737,7 @@ public class Item : MonoBehaviour
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.beaver + "PRICE");
 
-        if (priceBeaver.Length <= (int)itemPrice)
+        if (priceBeaver.Length <= itemPrice)
         {
             beaverActive.SetActive(true);
             PF.GB.beaverPos.SetActive(true);
@@ -747,12 +747,12 @@ public class Item : MonoBehaviour
             itemPriceText[8].text = "최고레벨";
             return;
         }
-        else if ((int)itemPrice <= 0)
+        else if (itemPrice <= 0)
         {
             itemText[8].text = "<size=45>DJ비버 타임</size>\n" + arrBeaver[itemPrice] +
                                "초 마다\n비버타임동안 쪼는시간 감소.";
         }
-        else if ((int)itemPrice >= 0)
+        else if (itemPrice >= 0)
         {
             beaverActive.SetActive(true);
             PF.GB.beaverPos.SetActive(true);
@@ -769,13 +769,13 @@ public class Item : MonoBehaviour
         while (true)
         {
             ObscuredInt price = ObscuredPrefs.GetInt(ItemName.beaver + "PRICE");
-            ObscuredInt coolTime = (int)arrBeaver[price] - PF.allCoolTime;
+            ObscuredInt coolTime = arrBeaver[price] - PF.allCoolTime;
             StartCoroutine(PF.GB.beaverTime(coolTime));
             yield return new WaitForSeconds(coolTime);
 
             price = ObscuredPrefs.GetInt(ItemName.beaver + "PRICE");
 
-            if ((int)price >= 1)
+            if (price >= 1)
             {
                 beaverTimeText.SetActive(true);
                 yield return new WaitForSeconds(2.0f);
@@ -786,7 +786,7 @@ public class Item : MonoBehaviour
                 PF.eatSpeed = 0.1f;
                 PF.eatSpeed2 = 0.1f;
                 lightActive.SetActive(true);
-                yield return new WaitForSeconds((int)PF.beaverTimePlus);
+                yield return new WaitForSeconds(PF.beaverTimePlus);
                 beaverAni.SetBool("isStart", false);
                 PF.beaverHamster = false;
 
@@ -811,7 +811,7 @@ public class Item : MonoBehaviour
         ObscuredInt dia =
             ObscuredPrefs.GetInt("DIA");
 
-        if ((int)dia >= priceMimic[itemPrice])
+        if (dia >= priceMimic[itemPrice])
         {
             PF.CountSub("DIA", priceMimic[itemPrice]);
             PF.DiaCreate();
@@ -820,7 +820,7 @@ public class Item : MonoBehaviour
             ObscuredPrefs.SetInt(ItemName.mimic + "PRICE", itemPrice);
             ObscuredPrefs.Save();
             
-            if ((int)itemPrice == 1)
+            if (itemPrice == 1)
             {
                 MimicCreate();
             }
@@ -839,7 +839,7 @@ public class Item : MonoBehaviour
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.mimic + "PRICE");
 
-        if (priceMimic.Length <= (int)itemPrice)
+        if (priceMimic.Length <= itemPrice)
         {
             mimicActive.SetActive(true);
             PF.GB.mimicPos.SetActive(true);
@@ -849,12 +849,12 @@ public class Item : MonoBehaviour
             itemPriceText[9].text = "최고레벨";
             return;
         }
-        else if ((int)itemPrice <= 0)
+        else if (itemPrice <= 0)
         {
             itemText[9].text = "<size=45>다이아 상자</size>\n" + TimeChange(arrMimic[itemPrice]) +
                                "마다\n다이아를 얻을 수 있다.";
         }
-        else if ((int)itemPrice >= 0)
+        else if (itemPrice >= 0)
         {
             mimicActive.SetActive(true);
             PF.GB.mimicPos.SetActive(true);
@@ -903,7 +903,7 @@ public class Item : MonoBehaviour
 
         if (PF.isAbility[6] || PF.isAbility[13])
         {
-            if ((Random.Range(1, 101)) < (int)PF.mimicPercent + 1)
+            if ((Random.Range(1, 101)) < PF.mimicPercent + 1)
             {
                 diaCount = 2;
             }
@@ -940,9 +940,9 @@ public class Item : MonoBehaviour
 
         ObscuredInt price = ObscuredPrefs.GetInt(ItemName.mimic + "PRICE");
         
-        if ((int) price > 0)
+        if (price > 0)
         {
-            ObscuredInt mimicTime = (int) arrMimic[price] - PF.mimicCoolTime - PF.allCoolTime;
+            ObscuredInt mimicTime = arrMimic[price] - PF.mimicCoolTime - PF.allCoolTime;
             StartCoroutine(PF.GB.mimicTime(mimicTime));
             Invoke("MimicCoroutine", mimicTime);
         }
@@ -955,7 +955,7 @@ public class Item : MonoBehaviour
         ObscuredInt dia =
             ObscuredPrefs.GetInt("DIA");
 
-        if ((int) dia >= (int) price)
+        if (dia >= price)
         {
             PF.CountSub("DIA", price);
             PF.DiaCreate();
@@ -996,7 +996,7 @@ public class Item : MonoBehaviour
         ObscuredInt dia =
             ObscuredPrefs.GetInt("DIA");
 
-        if ((int) dia >= (int) price)
+        if (dia >= price)
         {
             PF.CountSub("DIA", price);
             PF.DiaCreate();
@@ -1041,7 +1041,7 @@ public class Item : MonoBehaviour
         ObscuredInt dia =
             ObscuredPrefs.GetInt("DIA");
 
-        if ((int)dia >= priceFoodAuto[itemPrice])
+        if (dia >= priceFoodAuto[itemPrice])
         {
             PF.CountSub("DIA", priceFoodAuto[itemPrice]);
             PF.DiaCreate();
@@ -1064,7 +1064,7 @@ public class Item : MonoBehaviour
         ObscuredInt itemPrice =
             ObscuredPrefs.GetInt(ItemName.foodAuto + "PRICE");
 
-        if (priceFoodAuto.Length <= (int)itemPrice)
+        if (priceFoodAuto.Length <= itemPrice)
         {
             foodAutoActive.SetActive(true);
             itemBtn[10].interactable = false;
@@ -1073,12 +1073,12 @@ public class Item : MonoBehaviour
             itemPriceText[10].text = "최고레벨";
             return;
         }
-        else if ((int)itemPrice <= 0)
+        else if (itemPrice <= 0)
         {
             itemText[10].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] +
                                "초 마다\n자동으로 먹이를 줍니다.";
         }
-        else if ((int)itemPrice >= 0)
+        else if (itemPrice >= 0)
         {
             foodAutoActive.SetActive(true);
             itemText[10].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] + "초 -> " +

@@ -187,7 +187,7 @@ public class Trophy : MonoBehaviour
             BtnBool((int)TroName.foodCount, false);
             troBtnActive[(int)TroName.foodCount].interactable = false;
             troBtnActive2[(int)TroName.foodCount].SetActive(true);
-            troBar[(int)TroName.foodCount].sizeDelta = new Vector2(510f / (int)arrFoodCount[maxCount] * (int)count, 70f);
+            troBar[(int)TroName.foodCount].sizeDelta = new Vector2(510f / arrFoodCount[maxCount] * count, 70f);
             
         }
         else if (count >= arrFoodCount[maxCount])
@@ -239,7 +239,7 @@ public class Trophy : MonoBehaviour
             BtnBool((int)TroName.money, false);
             troBtnActive[(int)TroName.money].interactable = false;
             troBtnActive2[(int)TroName.money].SetActive(true);
-            troBar[(int)TroName.money].sizeDelta = new Vector2(510f / (long)arrMoney[maxCount] * (long)count, 70f);
+            troBar[(int)TroName.money].sizeDelta = new Vector2(510f / arrMoney[maxCount] * count, 70f);
 
         }
         else if (count >= arrMoney[maxCount])
@@ -297,7 +297,7 @@ public class Trophy : MonoBehaviour
             BtnBool((int)TroName.mix, false);
             troBtnActive[(int)TroName.mix].interactable = false;
             troBtnActive2[(int)TroName.mix].SetActive(true);
-            troBar[(int)TroName.mix].sizeDelta = new Vector2(510f / (int)arrMix[maxCount] * (int)count, 70f);
+            troBar[(int)TroName.mix].sizeDelta = new Vector2(510f / arrMix[maxCount] * count, 70f);
 
         }
         else if (count >= arrMix[maxCount])
@@ -354,7 +354,7 @@ public class Trophy : MonoBehaviour
             BtnBool((int)TroName.dance, false);
             troBtnActive[(int)TroName.dance].interactable = false;
             troBtnActive2[(int)TroName.dance].SetActive(true);
-            troBar[(int)TroName.dance].sizeDelta = new Vector2(510f / (int)arrDance[maxCount] * (int)count, 70f);
+            troBar[(int)TroName.dance].sizeDelta = new Vector2(510f / arrDance[maxCount] * count, 70f);
 
         }
         else if (count >= arrDance[maxCount])
@@ -412,7 +412,7 @@ public class Trophy : MonoBehaviour
             BtnBool((int)TroName.cupid, false);
             troBtnActive[(int)TroName.cupid].interactable = false;
             troBtnActive2[(int)TroName.cupid].SetActive(true);
-            troBar[(int)TroName.cupid].sizeDelta = new Vector2(510f / (int)arrCupid[maxCount] * (int)count, 70f);
+            troBar[(int)TroName.cupid].sizeDelta = new Vector2(510f / arrCupid[maxCount] * count, 70f);
 
         }
         else if (count >= arrCupid[maxCount])
@@ -469,7 +469,7 @@ public class Trophy : MonoBehaviour
             BtnBool((int)TroName.mimic, false);
             troBtnActive[(int)TroName.mimic].interactable = false;
             troBtnActive2[(int)TroName.mimic].SetActive(true);
-            troBar[(int)TroName.mimic].sizeDelta = new Vector2(510f / (int)arrMimic[maxCount] * (int)count, 70f);
+            troBar[(int)TroName.mimic].sizeDelta = new Vector2(510f / arrMimic[maxCount] * count, 70f);
 
         }
         else if (count >= arrMimic[maxCount])
@@ -526,7 +526,7 @@ public class Trophy : MonoBehaviour
             BtnBool((int)TroName.egg, false);
             troBtnActive[(int)TroName.egg].interactable = false;
             troBtnActive2[(int)TroName.egg].SetActive(true);
-            troBar[(int)TroName.egg].sizeDelta = new Vector2(510f / (int)arrEgg[maxCount] * (int)count, 70f);
+            troBar[(int)TroName.egg].sizeDelta = new Vector2(510f / arrEgg[maxCount] * count, 70f);
 
         }
         else if (count >= arrEgg[maxCount])

@@ -353,9 +353,9 @@ public class Prefs : MonoBehaviour
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt yy = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("SECONDBUY", 0);
 
 		if (yy >= 1)
-			secondText.text = "초당 획득 깃털 :" + ((float)second / eatSpeed).ToString() + " + " + yy + "%";
+			secondText.text = "초당 획득 깃털 :" + (second / eatSpeed).ToString() + " + " + yy + "%";
 		else
-			secondText.text = "초당 획득 깃털 :" + ((float)second / eatSpeed).ToString();
+			secondText.text = "초당 획득 깃털 :" + (second / eatSpeed).ToString();
 	}
 
 	// 현재 비둘기 수/최대 비둘기 수

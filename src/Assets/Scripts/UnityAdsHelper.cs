@@ -95,17 +95,17 @@ public class UnityAdsHelper : MonoBehaviour
                 {
                     ObscuredPrefs.SetBool("ADS" + adsNum, true);
                     ObscuredPrefs.Save();
-                    BtnArr[(int)adsNum].interactable = false;
-                    BtnArr2[(int)adsNum].SetActive(true);
+                    BtnArr[adsNum].interactable = false;
+                    BtnArr2[adsNum].SetActive(true);
                     PF.isAdsCoin = true;
                 }
                 else if (adsNum == 1)
                 {
                     ObscuredPrefs.SetBool("ADS" + adsNum, true);
                     ObscuredPrefs.Save();
-                    BtnArr[(int)adsNum].interactable = false;
-                    BtnArr2[(int)adsNum].SetActive(true);
-                    PF.TP.DiaGet(10, (int)PF.adsDia);
+                    BtnArr[adsNum].interactable = false;
+                    BtnArr2[adsNum].SetActive(true);
+                    PF.TP.DiaGet(10, PF.adsDia);
                 }
                 else if (adsNum == 2)
                 {
@@ -136,14 +136,14 @@ public class UnityAdsHelper : MonoBehaviour
             bool ADSBOOLCOIN = ObscuredPrefs.GetBool("ADS" + 0, false);
             if (ADSBOOLCOIN)
             {
-                ObscuredInt timeCountCoin = ObscuredPrefs.GetInt("ADSTIMECOUNT" + 0, (int)PF.adsDouble);
+                ObscuredInt timeCountCoin = ObscuredPrefs.GetInt("ADSTIMECOUNT" + 0, PF.adsDouble);
                 timeCountCoin--;
                 ObscuredPrefs.SetInt("ADSTIMECOUNT" + 0, timeCountCoin);
 
                 if (timeCountCoin < 0)
                 {
                     ObscuredPrefs.SetBool("ADS" + 0, false);
-                    ObscuredPrefs.SetInt("ADSTIMECOUNT" + 0, (int)PF.adsDouble);
+                    ObscuredPrefs.SetInt("ADSTIMECOUNT" + 0, PF.adsDouble);
                     BtnArr[0].interactable = true;
                     BtnArr2[0].SetActive(false);
                     PF.isAdsCoin = false;
@@ -175,8 +175,8 @@ public class UnityAdsHelper : MonoBehaviour
     {
         if (num ==0)
         {
-            minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, (int)PF.adsDouble) / 60);
-            second = ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, (int)PF.adsDouble) % 60;
+            minute = Mathf.FloorToInt(ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, PF.adsDouble) / 60);
+            second = ObscuredPrefs.GetInt("ADSTIMECOUNT" + num, PF.adsDouble) % 60;
             BtnText[num].text = "<size=45>5분동안 깃털 2배</size>\n쿨타임 " + string.Format("{0:00}:{1:00}", minute, second) + "\n깃털2배를 위해 광고시청";
 
             if (PF.isAbility[4])

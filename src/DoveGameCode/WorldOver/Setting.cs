@@ -40,8 +40,8 @@ public class Setting : MonoBehaviour
     void Start()
     {
 
-        btnColorArr[0] = ObscuredPrefs.GetColor("COLORBGM", (Color32)colorBGM.color);
-        btnColorArr[1] = ObscuredPrefs.GetColor("COLORSFX", (Color32)colorSFX.color);
+        btnColorArr[0] = ObscuredPrefs.GetColor("COLORBGM", colorBGM.color);
+        btnColorArr[1] = ObscuredPrefs.GetColor("COLORSFX", colorSFX.color);
         ColorBGM();
         ColorSFX();
         LowCreate();

@@ -105,7 +105,7 @@ public class SoundManager : MonoBehaviour
             if (isBeaver == true)
             {
               
-                    if ((bool)PF.isAbility[19] == true)
+                    if (PF.isAbility[19] == true)
                     {
                         AS.clip = beaverNEWBGM;
                     }
