@@ -128,7 +128,7 @@ public class MutantDove : MonoBehaviour
 
     void DogamCreate()
     {
-        ObscuredInt Gps = 0;
+        ObscuredInt mutantCount = 0;
 
         for (int i = 0; i < PF.dovePrefab.Length; i++)
         {
@@ -137,7 +137,7 @@ public class MutantDove : MonoBehaviour
 
             if (isOpen)
             {
-                Gps += 1;
+                mutantCount += 1;
                 PF.AbilitySwitch(i + 1);
 
                 dogamImage[i].gameObject.SetActive(true);
@@ -145,7 +145,7 @@ public class MutantDove : MonoBehaviour
                 dogamBackImage[i].raycastTarget = true;
             }
         }
-        ObscuredPrefs.SetInt("GPGSMUTANT", Gps);
+        ObscuredPrefs.SetInt("GPGSMUTANT", mutantCount);
         ObscuredPrefs.Save();
     }
 

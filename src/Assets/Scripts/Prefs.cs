@@ -350,10 +350,10 @@ public class Prefs : MonoBehaviour
 	// 초당 깃털 텍스트
 	public void SecondText()
 	{
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt yy = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("SECONDBUY", 0);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt secondBuy = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("SECONDBUY", 0);
 
-		if (yy >= 1)
-			secondText.text = "초당 획득 깃털 :" + (second / eatSpeed).ToString() + " + " + yy + "%";
+		if (secondBuy >= 1)
+			secondText.text = "초당 획득 깃털 :" + (second / eatSpeed).ToString() + " + " + secondBuy + "%";
 		else
 			secondText.text = "초당 획득 깃털 :" + (second / eatSpeed).ToString();
 	}
@@ -386,35 +386,35 @@ public class Prefs : MonoBehaviour
 	}
 	public void CountPlusLong(string tag, long num)
 	{
-		long a1 = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetLong(tag, 0);
-		a1 += num;
+		long count = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetLong(tag, 0);
+		count += num;
 
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetLong(tag, a1);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetLong(tag, count);
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
 	}
 	public void CountSubLong(string tag, long num)
 	{
-		long a1 = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetLong(tag, 0);
-		a1 -= num;
+		long count = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetLong(tag, 0);
+		count -= num;
 
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetLong(tag, a1);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetLong(tag, count);
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
 	}
 
 	public void CountPlus(string tag, int num)
 	{
-		int a1 = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(tag, 0);
-		a1 += num;
+		int count = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(tag, 0);
+		count += num;
 
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(tag, a1);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(tag, count);
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
 	}
 	public void CountSub(string tag, int num)
 	{
-		int a1 = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(tag, 0);
-		a1 -= num;
+		int count = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(tag, 0);
+		count -= num;
 
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(tag, a1);
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(tag, count);
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
 	}
 
@@ -499,30 +499,30 @@ public class Prefs : MonoBehaviour
 		if (!isCupidOnOff)
 			return;
 
-		List<int> CS2 = new List<int>();
+		List<int> tagNums = new List<int>();
 		if (doveCount != 0)
 		{
 			//Prefs.CS->DoveCreate.CS
-			foreach (GameObject DVL in doveList)
+			foreach (GameObject dove in doveList)
 			{
-				if(DVL.tag.Length > 5)
-					CS2.Add(int.Parse(DVL.tag.Substring(4, 2)));
+				if(dove.tag.Length > 5)
+					tagNums.Add(int.Parse(dove.tag.Substring(4, 2)));
 				else
-					CS2.Add(int.Parse(DVL.tag.Substring(4)));
+					tagNums.Add(int.Parse(dove.tag.Substring(4)));
 			}
 
 			// 오름차순
-			CS2.Sort();
+			tagNums.Sort();
 
-			for (int I1 = 0; I1 < CS2.Count; I1++)
+			for (int i = 0; i < tagNums.Count; i++)
 			{
 				int count = 0;
-				foreach (GameObject DVL in doveList)
+				foreach (GameObject dove in doveList)
 				{
-					if (DVL.tag == "DOVE" + CS2[I1] && DVL.tag != "DOVE42")
+					if (dove.tag == "DOVE" + tagNums[i] && dove.tag != "DOVE42")
 					{
 						// 카운트 0번에 위 CS의 태그가 같은 비둘기의 오브젝트를 불러와 순차적으로 같은 비둘기 저장
-						same[count] = DVL.gameObject;
+						same[count] = dove.gameObject;
 						count++;
 						if (count == 2) // 0 : 1, 1 : 2
 						{
@@ -546,7 +546,7 @@ public class Prefs : MonoBehaviour
 							GameObject heartPos = Instantiate(HeartPos, new Vector2(randX, randY), Quaternion.identity) as GameObject;
 							Destroy(heartPos, 1f);
 
-							StartCoroutine(doveDelete(same, CS2[I1] - 1, new Vector2(randX, randY)));
+							StartCoroutine(doveDelete(same, tagNums[i] - 1, new Vector2(randX, randY)));
 
 							return;
 
@@ -563,30 +563,30 @@ public class Prefs : MonoBehaviour
 		if (!isCupidOnOff)
 			return;
 
-		List<int> CS2 = new List<int>();
+		List<int> tagNums = new List<int>();
 		if (doveCount != 0)
 		{
 			//Prefs.CS->DoveCreate.CS
-			foreach (GameObject DVL in doveList)
+			foreach (GameObject dove in doveList)
 			{
-				if (DVL.tag.Length > 5)
-					CS2.Add(int.Parse(DVL.tag.Substring(4, 2)));
+				if (dove.tag.Length > 5)
+					tagNums.Add(int.Parse(dove.tag.Substring(4, 2)));
 				else
-					CS2.Add(int.Parse(DVL.tag.Substring(4)));
+					tagNums.Add(int.Parse(dove.tag.Substring(4)));
 			}
 
 			// 오름차순
-			CS2.Sort();
+			tagNums.Sort();
 
-			for (int I1 = 0; I1 < CS2.Count; I1++)
+			for (int i = 0; i < tagNums.Count; i++)
 			{
 				int count = 0;
-				foreach (GameObject DVL in doveList)
+				foreach (GameObject dove in doveList)
 				{
-					if (DVL.tag == "DOVE" + CS2[I1] && DVL.tag != "DOVE42" && DVL != same0 && DVL != same1)
+					if (dove.tag == "DOVE" + tagNums[i] && dove.tag != "DOVE42" && dove != same0 && dove != same1)
 					{
 						// 카운트 0번에 위 CS의 태그가 같은 비둘기의 오브젝트를 불러와 순차적으로 같은 비둘기 저장
-						same2[count] = DVL.gameObject;
+						same2[count] = dove.gameObject;
 						count++;
 						if (count == 2) // 0 : 1, 1 : 2
 						{
@@ -607,7 +607,7 @@ public class Prefs : MonoBehaviour
 							GameObject heartPos = Instantiate(HeartPos, new Vector2(randX, randY), Quaternion.identity) as GameObject;
 							Destroy(heartPos, 1f);
 
-							StartCoroutine(doveDelete(same2, CS2[I1] - 1, new Vector2(randX, randY)));
+							StartCoroutine(doveDelete(same2, tagNums[i] - 1, new Vector2(randX, randY)));
 
 							return;
 
