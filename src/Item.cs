@@ -291,15 +291,15 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.doveMaxCount + "PRICE");
         if (itemPrice >= priceDoveCount.Length)
         {
-            itemBtn[0].interactable = false;
-            itemText[0].text = "<size=45>둘기 최대치 증가</size>\n" + doveMaxCount + "\n최대 개체 수가 증가한다.";
-            itemPriceText[0].text = "최고레벨";
+            itemBtn[(int)ItemName.doveMaxCount].interactable = false;
+            itemText[(int)ItemName.doveMaxCount].text = "<size=45>둘기 최대치 증가</size>\n" + doveMaxCount + "\n최대 개체 수가 증가한다.";
+            itemPriceText[(int)ItemName.doveMaxCount].text = "최고레벨";
         }
         else
         {
-            itemText[0].text = "<size=45>둘기 최대치 증가</size>\n" + doveMaxCount + " -> " +
+            itemText[(int)ItemName.doveMaxCount].text = "<size=45>둘기 최대치 증가</size>\n" + doveMaxCount + " -> " +
                                arrDoveCount[itemPrice + 1] + "\n최대 개체 수가 증가한다.";
-            itemPriceText[0].text = priceDoveCount[itemPrice].ToString("n0");
+            itemPriceText[(int)ItemName.doveMaxCount].text = priceDoveCount[itemPrice].ToString("n0");
         }
     }
 
@@ -342,18 +342,18 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.eatSpeed + "PRICE");
         if (itemPrice >= priceEatSpeed.Length)
         {
-            itemBtn[1].interactable = false;
-            itemText[1].text = "<size=45>쪼는 시간 감소</size>\n" + eatSpeed.ToString("0.0") + "초" +
+            itemBtn[(int)ItemName.eatSpeed].interactable = false;
+            itemText[(int)ItemName.eatSpeed].text = "<size=45>쪼는 시간 감소</size>\n" + eatSpeed.ToString("0.0") + "초" +
                                "\n더 자주 쪼아댄다.";
-            itemPriceText[1].text = "최고레벨";
+            itemPriceText[(int)ItemName.eatSpeed].text = "최고레벨";
         }
         else
         {
            
-            itemText[1].text = "<size=45>쪼는 시간 감소</size>\n" + eatSpeed.ToString("0.0") + "초" + " -> " +
+            itemText[(int)ItemName.eatSpeed].text = "<size=45>쪼는 시간 감소</size>\n" + eatSpeed.ToString("0.0") + "초" + " -> " +
                                arrEatSpeed[itemPrice + 1].ToString("0.0") +
                                "초" + "\n더 자주 쪼아댄다.";
-            itemPriceText[1].text = priceEatSpeed[itemPrice].ToString("n0");
+            itemPriceText[(int)ItemName.eatSpeed].text = priceEatSpeed[itemPrice].ToString("n0");
         }
     }
 
@@ -425,16 +425,16 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.foodTime + "PRICE");
         if (itemPrice >= priceFoodTime.Length)
         {
-            itemBtn[3].interactable = false;
-            itemText[3].text = "<size=45>먹이 생성 시간 감소</size>\n" + foodTime.ToString("0.0") + "초" +
+            itemBtn[(int)ItemName.foodTime].interactable = false;
+            itemText[(int)ItemName.foodTime].text = "<size=45>먹이 생성 시간 감소</size>\n" + foodTime.ToString("0.0") + "초" +
                                "\n더 빠르게 먹이가 생성된다.";
-            itemPriceText[3].text = "최고레벨";
+            itemPriceText[(int)ItemName.foodTime].text = "최고레벨";
         }
         else
         {
-            itemText[3].text = "<size=45>먹이 생성 시간 감소</size>\n" + foodTime.ToString("0.0") + "초" + "-> " +
+            itemText[(int)ItemName.foodTime].text = "<size=45>먹이 생성 시간 감소</size>\n" + foodTime.ToString("0.0") + "초" + "-> " +
                                arrFoodTime[itemPrice + 1].ToString("0.0") + "초" + "\n더 빠르게 먹이가 생성된다.";
-            itemPriceText[3].text = priceFoodTime[itemPrice].ToString("n0");
+            itemPriceText[(int)ItemName.foodTime].text = priceFoodTime[itemPrice].ToString("n0");
         }
     }
 
@@ -485,16 +485,16 @@ public class Item : MonoBehaviour
 
         if (itemPrice >= priceFoodUpgrade.Length)
         {
-            itemBtn[4].interactable = false;
-            itemText[4].text = "<size=45>먹이 업그레이드</size>\n" + foodUpgrade +
+            itemBtn[(int)ItemName.foodUpgrade].interactable = false;
+            itemText[(int)ItemName.foodUpgrade].text = "<size=45>먹이 업그레이드</size>\n" + foodUpgrade +
                                "\n더 좋은 비둘기가 나타난다";
-            itemPriceText[4].text = "최고레벨";
+            itemPriceText[(int)ItemName.foodUpgrade].text = "최고레벨";
         }
         else
         {
-            itemText[4].text = "<size=45>먹이 업그레이드</size>\n" + foodUpgrade +
+            itemText[(int)ItemName.foodUpgrade].text = "<size=45>먹이 업그레이드</size>\n" + foodUpgrade +
                                " -> " + arrFoodUpgrade[itemPrice + 1] + "\n더 좋은 비둘기가 나타난다";
-            itemPriceText[4].text = priceFoodUpgrade[itemPrice].ToString("n0");
+            itemPriceText[(int)ItemName.foodUpgrade].text = priceFoodUpgrade[itemPrice].ToString("n0");
         }
     }
 
@@ -539,16 +539,16 @@ public class Item : MonoBehaviour
             ObscuredPrefs.GetInt(ItemName.foodMaxCount + "PRICE");
         if (itemPrice >= priceFoodMaxCount.Length)
         {
-            itemBtn[5].interactable = false;
-            itemText[5].text =
+            itemBtn[(int)ItemName.foodMaxCount].interactable = false;
+            itemText[(int)ItemName.foodMaxCount].text =
                 "<size=45>먹이 최대치 증가</size>\n" + foodMaxCount + " \n더 많은 먹이를 모을 수 있다.";
-            itemPriceText[5].text = "최고레벨";
+            itemPriceText[(int)ItemName.foodMaxCount].text = "최고레벨";
         }
         else
         {
-            itemText[5].text = "<size=45>먹이 최대치 증가</size>\n" + foodMaxCount + " -> " +
+            itemText[(int)ItemName.foodMaxCount].text = "<size=45>먹이 최대치 증가</size>\n" + foodMaxCount + " -> " +
                                arrFoodMaxCount[itemPrice + 1] + "\n더 많은 먹이를 모을 수 있다.";
-            itemPriceText[5].text = priceFoodMaxCount[itemPrice].ToString("n0");
+            itemPriceText[(int)ItemName.foodMaxCount].text = priceFoodMaxCount[itemPrice].ToString("n0");
         }
     }
 
@@ -593,26 +593,26 @@ public class Item : MonoBehaviour
         if (priceMagic.Length <= itemPrice)
         {
             hamsterIdle.SetActive(true);
-            itemBtn[6].interactable = false;
-            itemText[6].text = "<size=45>햄스터 매직</size>\n" + arrMagic[itemPrice] +
+            itemBtn[(int)ItemName.magic].interactable = false;
+            itemText[(int)ItemName.magic].text = "<size=45>햄스터 매직</size>\n" + arrMagic[itemPrice] +
                                "%" + "\n<size=35>2단계 합체할 확률이 늘어난다.</size>";
-            itemPriceText[6].text = "최고레벨";
+            itemPriceText[(int)ItemName.magic].text = "최고레벨";
             return;
         }
         else if (itemPrice <= 0)
         {
-            itemText[6].text = "<size=45>햄스터 매직</size>\n" + arrMagic[itemPrice] +
+            itemText[(int)ItemName.magic].text = "<size=45>햄스터 매직</size>\n" + arrMagic[itemPrice] +
                                "%" + "\n<size=35>확률로 합칠때 2단계 상승</size>";
         }
         else if (itemPrice >= 0)
         {
             hamsterIdle.SetActive(true);
            
-            itemText[6].text = "<size=45>햄스터 매직</size>\n" + arrMagic[itemPrice] +
+            itemText[(int)ItemName.magic].text = "<size=45>햄스터 매직</size>\n" + arrMagic[itemPrice] +
                                "% -> " + arrMagic[itemPrice + 1] + "%" + "\n<size=35>2단계 합체할 확률이 늘어난다.</size>";
         }
 
-        itemPriceText[6].text = priceMagic[itemPrice].ToString("n0");
+        itemPriceText[(int)ItemName.magic].text = priceMagic[itemPrice].ToString("n0");
     }
 
     //큐피드
@@ -654,27 +654,27 @@ public class Item : MonoBehaviour
             PF.GB.cupidPos.SetActive(true);
             PF.GB.cupidOnOff.SetActive(true);
 
-            itemBtn[7].interactable = false;
-            itemText[7].text = "<size=45>큐피트의 화살</size>\n" + arrCupid[itemPrice] + "초"
+            itemBtn[(int)ItemName.cupid].interactable = false;
+            itemText[(int)ItemName.cupid].text = "<size=45>큐피트의 화살</size>\n" + arrCupid[itemPrice] + "초"
                                + "\n더 빠르게 자동으로 합친다.";
-            itemPriceText[7].text = "최고레벨";
+            itemPriceText[(int)ItemName.cupid].text = "최고레벨";
             return;
         }
         else if (itemPrice <= 0)
         {
-            itemText[7].text = "<size=45>큐피트의 화살</size>\n30초 마다\n자동으로 합친다.";
+            itemText[(int)ItemName.cupid].text = "<size=45>큐피트의 화살</size>\n30초 마다\n자동으로 합친다.";
         }
         else if (itemPrice >= 0)
         {
             rabbit.SetActive(true);
             PF.GB.cupidPos.SetActive(true);
             PF.GB.cupidOnOff.SetActive(true);
-            itemText[7].text = "<size=45>큐피트의 화살</size>\n" + arrCupid[itemPrice] + "초" + " -> " +
+            itemText[(int)ItemName.cupid].text = "<size=45>큐피트의 화살</size>\n" + arrCupid[itemPrice] + "초" + " -> " +
                                arrCupid[itemPrice + 1] + "초"
                                + "\n더 빠르게 자동으로 합친다.";
         }
 
-        itemPriceText[7].text = priceCupid[itemPrice].ToString("n0");
+        itemPriceText[(int)ItemName.cupid].text = priceCupid[itemPrice].ToString("n0");
     }
 
     private IEnumerator DoveCupid()
@@ -741,27 +741,27 @@ public class Item : MonoBehaviour
         {
             beaverActive.SetActive(true);
             PF.GB.beaverPos.SetActive(true);
-            itemBtn[8].interactable = false;
-            itemText[8].text = "<size=45>DJ비버 타임</size>\n" + arrBeaver[itemPrice] +
+            itemBtn[(int)ItemName.beaver].interactable = false;
+            itemText[(int)ItemName.beaver].text = "<size=45>DJ비버 타임</size>\n" + arrBeaver[itemPrice] +
                                "초 마다\n비버타임동안 쪼는시간 감소.";
-            itemPriceText[8].text = "최고레벨";
+            itemPriceText[(int)ItemName.beaver].text = "최고레벨";
             return;
         }
         else if (itemPrice <= 0)
         {
-            itemText[8].text = "<size=45>DJ비버 타임</size>\n" + arrBeaver[itemPrice] +
+            itemText[(int)ItemName.beaver].text = "<size=45>DJ비버 타임</size>\n" + arrBeaver[itemPrice] +
                                "초 마다\n비버타임동안 쪼는시간 감소.";
         }
         else if (itemPrice >= 0)
         {
             beaverActive.SetActive(true);
             PF.GB.beaverPos.SetActive(true);
-            itemText[8].text = "<size=45>DJ비버 타임</size>\n" + arrBeaver[itemPrice] + "초 -> " +
+            itemText[(int)ItemName.beaver].text = "<size=45>DJ비버 타임</size>\n" + arrBeaver[itemPrice] + "초 -> " +
                                arrBeaver[itemPrice + 1] +
                                "초 마다\n비버타임동안 쪼는시간 감소.";
         }
 
-        itemPriceText[8].text = priceBeaver[itemPrice].ToString("n0");
+        itemPriceText[(int)ItemName.beaver].text = priceBeaver[itemPrice].ToString("n0");
     }
 
     private IEnumerator BeaverCoroutine()
@@ -843,15 +843,15 @@ public class Item : MonoBehaviour
         {
             mimicActive.SetActive(true);
             PF.GB.mimicPos.SetActive(true);
-            itemBtn[9].interactable = false;
-            itemText[9].text = "<size=45>다이아 상자</size>\n" + TimeChange(arrMimic[itemPrice]) + "마다\n" +
+            itemBtn[(int)ItemName.mimic].interactable = false;
+            itemText[(int)ItemName.mimic].text = "<size=45>다이아 상자</size>\n" + TimeChange(arrMimic[itemPrice]) + "마다\n" +
                                "봉인 해제된다.";
-            itemPriceText[9].text = "최고레벨";
+            itemPriceText[(int)ItemName.mimic].text = "최고레벨";
             return;
         }
         else if (itemPrice <= 0)
         {
-            itemText[9].text = "<size=45>다이아 상자</size>\n" + TimeChange(arrMimic[itemPrice]) +
+            itemText[(int)ItemName.mimic].text = "<size=45>다이아 상자</size>\n" + TimeChange(arrMimic[itemPrice]) +
                                "마다\n다이아를 얻을 수 있다.";
         }
         else if (itemPrice >= 0)
@@ -860,12 +860,12 @@ public class Item : MonoBehaviour
             PF.GB.mimicPos.SetActive(true);
 
             
-            itemText[9].text = "<size=45>다이아 상자</size>\n" + TimeChange(arrMimic[itemPrice]) + "초 -> " +
+            itemText[(int)ItemName.mimic].text = "<size=45>다이아 상자</size>\n" + TimeChange(arrMimic[itemPrice]) + "초 -> " +
                                TimeChange(arrMimic[itemPrice + 1]) +
                                "초\n봉인해제 시간이 감소된다.";
         }
 
-        itemPriceText[9].text = priceMimic[itemPrice].ToString("n0");
+        itemPriceText[(int)ItemName.mimic].text = priceMimic[itemPrice].ToString("n0");
     }
 
     string TimeChange(int time)
@@ -1067,25 +1067,25 @@ public class Item : MonoBehaviour
         if (priceFoodAuto.Length <= itemPrice)
         {
             foodAutoActive.SetActive(true);
-            itemBtn[10].interactable = false;
-            itemText[10].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] +
+            itemBtn[(int)ItemName.foodAuto].interactable = false;
+            itemText[(int)ItemName.foodAuto].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] +
                                "초 마다\n자동으로 먹이를 줍니다.";
-            itemPriceText[10].text = "최고레벨";
+            itemPriceText[(int)ItemName.foodAuto].text = "최고레벨";
             return;
         }
         else if (itemPrice <= 0)
         {
-            itemText[10].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] +
+            itemText[(int)ItemName.foodAuto].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] +
                                "초 마다\n자동으로 먹이를 줍니다.";
         }
         else if (itemPrice >= 0)
         {
             foodAutoActive.SetActive(true);
-            itemText[10].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] + "초 -> " +
+            itemText[(int)ItemName.foodAuto].text = "<size=45>자동 먹이주기</size>\n" + arrFoodAuto[itemPrice] + "초 -> " +
                                arrFoodAuto[itemPrice + 1] +
                                "초 마다\n자동으로 먹이를 줍니다.";
         }
 
-        itemPriceText[10].text = priceFoodAuto[itemPrice].ToString("n0");
+        itemPriceText[(int)ItemName.foodAuto].text = priceFoodAuto[itemPrice].ToString("n0");
     }
 }

@@ -121,7 +121,7 @@ public class Trophy : MonoBehaviour
     public void NewDoveBtn()
     {
         PF.CountSub("TRONEWDOVE", 1);
-        DiaGet(0, 1);
+        DiaGet((int)TroName.newdove, 1);
         NewDoveText();
     }
     private void NewDoveText()
@@ -157,7 +157,7 @@ public class Trophy : MonoBehaviour
         ObscuredInt maxCount = ObscuredPrefs.GetInt(TroName.foodCount.ToString() + "MAXCOUNT");
         if (maxCount < arrFoodCount.Length)
         {
-            DiaGet(1, diaCount);
+            DiaGet((int)TroName.foodCount, diaCount);
             count -= arrFoodCount[maxCount];
             maxCount += 1;
             ObscuredPrefs.SetInt("TROFOODCOUNT", count);
@@ -212,7 +212,7 @@ public class Trophy : MonoBehaviour
 
         if (maxCount < arrMoney.Length)
         {
-            DiaGet(2, diaCount);
+            DiaGet((int)TroName.money, diaCount);
             maxCount += 1;
             ObscuredPrefs.SetInt(TroName.money.ToString() + "MAXCOUNT", maxCount);
             ObscuredPrefs.Save();
@@ -267,7 +267,7 @@ public class Trophy : MonoBehaviour
 
         if (maxCount < arrMix.Length)
         {
-            DiaGet(3, diaCount);
+            DiaGet((int)TroName.mix, diaCount);
             count -= arrMix[maxCount];
             maxCount += 1;
             ObscuredPrefs.SetInt("TROMIXCOUNT", count);
@@ -324,7 +324,7 @@ public class Trophy : MonoBehaviour
 
         if (maxCount < arrDance.Length)
         {
-            DiaGet(5, diaCount);
+            DiaGet((int)TroName.dance, diaCount);
             count -= arrDance[maxCount];
             maxCount += 1;
             ObscuredPrefs.SetInt("TRODANCE", count);
@@ -382,7 +382,7 @@ public class Trophy : MonoBehaviour
 
         if (maxCount < arrCupid.Length)
         {
-            DiaGet(7, diaCount);
+            DiaGet((int)TroName.cupid, diaCount);
             count -= arrCupid[maxCount];
             maxCount += 1;
             ObscuredPrefs.SetInt("TROCUPID", count);
@@ -439,7 +439,7 @@ public class Trophy : MonoBehaviour
 
         if (maxCount < arrMimic.Length)
         {
-            DiaGet(8, diaCount);
+            DiaGet((int)TroName.mimic, diaCount);
             count -= arrMimic[maxCount];
             maxCount += 1;
             ObscuredPrefs.SetInt("TROMIMIC", count);
@@ -496,7 +496,7 @@ public class Trophy : MonoBehaviour
 
         if (maxCount < arrEgg.Length)
         {
-            DiaGet(9, diaCount);
+            DiaGet((int)TroName.egg, diaCount);
             count -= arrEgg[maxCount];
             maxCount += 1;
             ObscuredPrefs.SetInt("TROEGG", count);
