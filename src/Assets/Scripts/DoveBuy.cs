@@ -22,9 +22,7 @@ public class DoveBuy : MonoBehaviour
 
         PF.nowDoveCount = 0;
 
-        bool open11 = ObscuredPrefs.GetBool("MUTANTOPEN" + 11, false);
-
-        PF.isAbility[10] = open11;
+        PF.isAbility[10] = ObscuredPrefs.GetBool("MUTANTOPEN" + 11, false);
 
         for (int i = 0; i < dove_PriceText.Length; i++)
         {
@@ -71,9 +69,7 @@ public class DoveBuy : MonoBehaviour
             dovePrice = (PF.doveBuyPrice[i] * 100) * ((count * count) / 2);
         }
 
-        float doveBuyMinur;
-        doveBuyMinur = dovePrice * PF.doveBuyMinus;
-        dovePrice -= (long)doveBuyMinur;
+        dovePrice -= (long)(dovePrice * PF.doveBuyMinus);
 
         string dovePriceText = dovePrice.ToString("n0");
 
@@ -111,7 +107,7 @@ public class DoveBuy : MonoBehaviour
                     ObscuredPrefs.Save();
                     DoveBuyText((dove - 1));
 
-                    newDove = Instantiate(PF.dovePrefab[dove - 1], new Vector2(x, y), Quaternion.identity) as GameObject;
+                    newDove = Instantiate(PF.dovePrefab[dove - 1], new Vector2(x, y), Quaternion.identity);
                     PF.doveList.Add(newDove);
                     PF.SecondCoin(true, dove - 1);
                     PF.doveCount++;

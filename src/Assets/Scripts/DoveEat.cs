@@ -23,7 +23,7 @@ public class DoveEat : MonoBehaviour
     {
         PF = GameObject.Find("PlayerPrefs").GetComponent<Prefs>();
         canvas = GameObject.Find("coinCanvas");
-        coin = Instantiate(coinPlus, Vector2.zero, Quaternion.identity) as GameObject;
+        coin = Instantiate(coinPlus, Vector2.zero, Quaternion.identity);
         coinText = coin.GetComponentsInChildren<Text>();
         coinTr = coin.GetComponent<Transform>();
 
@@ -119,15 +119,11 @@ public class DoveEat : MonoBehaviour
     }
     void coinGetRand()
     {
-        string str = gameObject.tag;
-
-        tagNum = TagCut(str);
+        tagNum = TagCut(gameObject.tag);
         coinCurrent = PF.doveBuyPrice[tagNum - 1];
         coinCurrent += PF.coinPlus;
 
-        float plusCoinCount;
-        plusCoinCount = coinCurrent * PF.GI.secondPercent;
-        coinCurrent += (long)plusCoinCount;
+        coinCurrent += (long)(coinCurrent * PF.GI.secondPercent);
 
         if (PF.isAdsCoin)
         {

@@ -26,8 +26,7 @@ public class FoodAuto : MonoBehaviour {
 
 				ObscuredInt price = ObscuredPrefs.GetInt ("foodAutoPRICE", 0);
 				float time = 0f;
-				ObscuredFloat autoTime = 0f;
-				autoTime = arrFoodAuto[int.Parse(price.ToString ())] - PF.foodAutoMinus;
+				ObscuredFloat autoTime = arrFoodAuto[price] - PF.foodAutoMinus;
 
 				while(time <= autoTime){
 					

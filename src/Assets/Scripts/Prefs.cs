@@ -323,7 +323,7 @@ public class Prefs : MonoBehaviour
 				float pos1 = Random.Range(-pos.y + 1, pos.y - 1);
 
 				// 비둘기 배열의 [i번 째]번호의 포지션[랜덤으로]
-				newDove = Instantiate(dovePrefab[i], new Vector2(pos0, pos1), Quaternion.identity) as GameObject;
+				newDove = Instantiate(dovePrefab[i], new Vector2(pos0, pos1), Quaternion.identity);
 
 				SecondCoin(true, i);
 				// 생성된 비둘기들을 비둘기 리스트에 하나씩 추가
@@ -543,7 +543,7 @@ public class Prefs : MonoBehaviour
 							same[0].transform.DOMove(new Vector2(randX, randY), 1f);
 							same[1].transform.DOMove(new Vector2(randX, randY), 1f);
 
-							GameObject heartPos = Instantiate(HeartPos, new Vector2(randX, randY), Quaternion.identity) as GameObject;
+							GameObject heartPos = Instantiate(HeartPos, new Vector2(randX, randY), Quaternion.identity);
 							Destroy(heartPos, 1f);
 
 							StartCoroutine(doveDelete(same, tagNums[i] - 1, new Vector2(randX, randY)));
@@ -604,7 +604,7 @@ public class Prefs : MonoBehaviour
 							same2[0].transform.DOMove(new Vector2(randX, randY), 1f);
 							same2[1].transform.DOMove(new Vector2(randX, randY), 1f);
 
-							GameObject heartPos = Instantiate(HeartPos, new Vector2(randX, randY), Quaternion.identity) as GameObject;
+							GameObject heartPos = Instantiate(HeartPos, new Vector2(randX, randY), Quaternion.identity);
 							Destroy(heartPos, 1f);
 
 							StartCoroutine(doveDelete(same2, tagNums[i] - 1, new Vector2(randX, randY)));
@@ -636,8 +636,7 @@ public class Prefs : MonoBehaviour
 
 		if (isFireDove)
 		{
-			bool r = DM.FireDove(dovePrefab, dovePos);
-			if (!r)
+			if (!DM.FireDove(dovePrefab, dovePos))
 				DM.NewDove(dovePrefab, heartPrefab, dovePos);
 		}
 		else

@@ -121,9 +121,9 @@ public class DoveMove : MonoBehaviour
             }
         }
         
-        newDove = Instantiate(PF.dovePrefab[dovePrefab + 1], newPos, Quaternion.identity) as GameObject;
+        newDove = Instantiate(PF.dovePrefab[dovePrefab + 1], newPos, Quaternion.identity);
 
-        smokeDie = Instantiate(paticle, newPos, Quaternion.identity) as GameObject;
+        smokeDie = Instantiate(paticle, newPos, Quaternion.identity);
         Destroy(smokeDie.gameObject, 2f);
 
         PF.SecondCoin(true, dovePrefab + 1);

@@ -78,7 +78,7 @@ public class Food : MonoBehaviour
                 foodCount = ObscuredPrefs.GetInt("FOODCOUNT", 0);
                 PF.FoodCreate();
                 int foodUpgrade = ObscuredPrefs.GetInt("FOODUPGRADE", 1);
-                GameObject food = Instantiate(foodPrefab[foodUpgrade-1], new Vector2(randPosX, randPosY), Quaternion.identity) as GameObject;
+                GameObject food = Instantiate(foodPrefab[foodUpgrade-1], new Vector2(randPosX, randPosY), Quaternion.identity);
                 StartCoroutine(DoveChange(food));
                 PF.doveCount++;
                 PF.DoveCountText();
@@ -104,8 +104,8 @@ public class Food : MonoBehaviour
         {
             rand += PF.foodPercent;
         }
-        newDove = Instantiate(PF.dovePrefab[rand - 1], food.transform.position, Quaternion.identity) as GameObject;
-        GameObject paticleDie = Instantiate(paticle, food.transform.position, Quaternion.identity) as GameObject;
+        newDove = Instantiate(PF.dovePrefab[rand - 1], food.transform.position, Quaternion.identity);
+        GameObject paticleDie = Instantiate(paticle, food.transform.position, Quaternion.identity);
         Destroy(paticleDie.gameObject, 2f);
         PF.SecondCoin(true, rand - 1);
         bool isDove = ObscuredPrefs.GetBool("BOOL" + newDove.tag, false);
