@@ -2,7 +2,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and error paths the jobs rest on.</summary>
+/// <summary>The rules and error paths the plays rest on.</summary>
 public class RuleTests
 {
     [Fact]

@@ -4,8 +4,8 @@ using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of the game, played as the start plays it.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, played as the start plays it.</summary>
+public class PlayTests
 {
     [Fact]
     public void TitleFadesInHoldsFadesOutThenLoadsTheGame()
