@@ -24,8 +24,8 @@ public class BackGround : MonoBehaviour
 
     Prefs PF;
 
-    Color redBtn = new Color(0.90588236f, 0.8509804f, 0.10980392f);
-    Color yellowBtn = new Color(0.9254902f, 0.5686275f, 0.5686275f);
+    Color yellowBtn = new Color(0.90588236f, 0.8509804f, 0.10980392f);
+    Color redBtn = new Color(0.9254902f, 0.5686275f, 0.5686275f);
 
     private void Awake()
     {
@@ -91,12 +91,12 @@ public class BackGround : MonoBehaviour
             selcetBtn.SetActive(true);
             if (ObscuredPrefs.GetInt("SELECTBG", 0) == count)
             {
-                selcetBtn.GetComponent<Image>().color = yellowBtn;
+                selcetBtn.GetComponent<Image>().color = redBtn;
                 selectText.text = "현재배경";
             }
             else
             {
-                selcetBtn.GetComponent<Image>().color = redBtn;
+                selcetBtn.GetComponent<Image>().color = yellowBtn;
                 selectText.text = "적용하기";
             }
         }
@@ -118,7 +118,7 @@ public class BackGround : MonoBehaviour
             ObscuredPrefs.Save();
             buyBtn.SetActive(false);
             selcetBtn.SetActive(true);
-            selcetBtn.GetComponent<Image>().color = redBtn;
+            selcetBtn.GetComponent<Image>().color = yellowBtn;
             selectText.text = "적용하기";
             PF.SM.BuyBTN();
         }
@@ -133,7 +133,7 @@ public class BackGround : MonoBehaviour
         ObscuredPrefs.Save();
         buyBtn.SetActive(false);
         selcetBtn.SetActive(true);
-        selcetBtn.GetComponent<Image>().color = yellowBtn;
+        selcetBtn.GetComponent<Image>().color = redBtn;
         selectText.text = "현재배경";
     }
 
@@ -155,12 +155,12 @@ public class BackGround : MonoBehaviour
             selcetBtn.SetActive(true);
             if (ObscuredPrefs.GetInt("SELECTBG", 0) == count)
             {
-                selcetBtn.GetComponent<Image>().color = yellowBtn;
+                selcetBtn.GetComponent<Image>().color = redBtn;
                 selectText.text = "현재배경";
             }
             else
             {
-                selcetBtn.GetComponent<Image>().color = redBtn;
+                selcetBtn.GetComponent<Image>().color = yellowBtn;
                 selectText.text = "적용하기";
             }
         }

@@ -974,16 +974,16 @@ public class Item : MonoBehaviour
 
     private void MoveOnOffText()
     {
-        ObscuredBool itemPrice =
+        ObscuredBool isBought =
             ObscuredPrefs.GetBool("MOVEONOFFBUY", false);
 
-        if (itemPrice)
+        if (isBought)
         {
             moveOnOffBtn.SetActive(true);
             moveOnOffItemBtn.interactable = false;
             moveOnOffText.text = "최고레벨";
         }
-        else if (!itemPrice)
+        else if (!isBought)
         {
             moveOnOffText.text = "100";
         }
@@ -1015,16 +1015,16 @@ public class Item : MonoBehaviour
 
     private void PlusOnOffText()
     {
-        ObscuredBool itemPrice =
+        ObscuredBool isBought =
             ObscuredPrefs.GetBool("PLUSONOFFBUY", false);
 
-        if (itemPrice)
+        if (isBought)
         {
             plusOnOffBtn.SetActive(true);
             plusOnOffItemBtn.interactable = false;
             plusOnOffText.text = "최고레벨";
         }
-        else if (!itemPrice)
+        else if (!isBought)
         {
             plusOnOffText.text = "100";
         }
